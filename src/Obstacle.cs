@@ -20,7 +20,8 @@ public class Obstacle : MonoBehaviour {
 	}
 
 	void Update () {
-		transform.Translate(0, _speed * Time.deltaTime, 0);
+		// Rises straight up in world space; along its own up axis a tumbling obstacle would circle.
+		transform.position += Vector3.up * (_speed * Time.deltaTime);
 		transform.Rotate(xAngle * Time.deltaTime, yAngle *Time.deltaTime,zAngle*Time.deltaTime );
 		// Obstacles rise from the emitter and are removed above y 100.
 		if(transform.position.y > 100)
