@@ -11,7 +11,7 @@ namespace UnityEngine
 	/// <summary>host: what the host calls to run the game, a frame at a time.</summary>
 	public static class Engine
 	{
-		public static readonly List<GameObject> objects = new List<GameObject>();
+		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Routine> routines = new List<Routine>();
 		internal static readonly List<GameObject> doomed = new List<GameObject>();
 		static HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
