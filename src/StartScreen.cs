@@ -30,6 +30,7 @@ public class StartScreen : MonoBehaviour
 					_pressedEnter = true;
 					StopCoroutine("Blinking");
 					GM_GameManager.instance.ChangeScene(1);
+					break;
 				}
 			}
 		}

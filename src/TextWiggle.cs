@@ -30,15 +30,14 @@ public class TextWiggle : MonoBehaviour
 			return;
 
 		// Linear decay plus the (1 - p²) factor makes the shake die off faster near the end of
-		// each cycle.
+		// each cycle; the factor scales the shown angle, not the running amplitude.
 		_currentAmplitude -= Time.deltaTime * maxAmplitude / duration;
 		_percentage += Time.deltaTime / duration;
 
-		_currentAmplitude *= (1 - Mathf.Pow(_percentage, 2));
 		_currentAmplitude = Mathf.Clamp(_currentAmplitude, 0, maxAmplitude);
 
 		// With shakesPerSecond 10 the sine runs 5 full cycles per second.
-		transform.localRotation = Quaternion.Euler(new Vector3(0, 0, Mathf.Sin(Time.time * shakesPerSecond * Mathf.PI) * _currentAmplitude));
+		transform.localRotation = Quaternion.Euler(new Vector3(0, 0, Mathf.Sin(Time.time * shakesPerSecond * Mathf.PI) * _currentAmplitude * (1 - Mathf.Pow(_percentage, 2))));
 		if (_percentage >= 1)
 		{
 			_percentage = 0;

@@ -25,13 +25,14 @@ public class WindStreaks : MonoBehaviour
 	{
 		if (t < 1)
 		{
+			// Stepped before the rate is set, so the last frame sets 500; a timeToMax of 0 makes t
+			// infinite on the first frame, so the ramp ends there at 500.
+			t += Time.deltaTime / timeToMax;
 			var emission = _particles.emission;
 			emission.rate = new ParticleSystem.MinMaxCurve()
 			{
 				constantMax = Mathf.Lerp(20, 500, t)
 			};
-			// A timeToMax of 0 makes t infinite after the first frame, so the ramp ends at once.
-			t += Time.deltaTime / timeToMax;
 		}
 	}
 }

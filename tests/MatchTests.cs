@@ -123,6 +123,9 @@ public class MatchTests : GameTest
 		Hit(new Vector3(-3, 0, 0));
 		Assert.Equal(1.3f, players[0].transform.position.magnitude, 3);
 		Assert.Equal(1.3f, players[2].transform.position.magnitude, 3);
+		Hit(players[0].transform.position);
+		Scenes.Wait(3);
+		Assert.Equal(home, camera.position);
 	}
 
 	[Theory]
@@ -171,7 +174,9 @@ public class MatchTests : GameTest
 	public void SceneryMoves()
 	{
 		var title = Find<TextWiggle>();
-		Scenes.Wait(0.5f);
+		Scenes.Wait(0.8f);
+		var angles = Enumerable.Range(0, 12).Select(i => { Scenes.Wait(Scenes.Frame); return title.transform.localRotation.eulerAngles.z; }).ToList();
+		Assert.Contains(angles, z => z > 3 && z < 357);
 		title.Wiggle(false);
 		var still = title.transform.localRotation;
 		Assert.NotEqual(0, still.eulerAngles.z);
