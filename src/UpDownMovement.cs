@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class UpDownMovement : MonoBehaviour
 {
-	private UpDownMovement thisObject;
 	private Vector3 startPos;
 
 	public Vector3 moveVec = Vector3.up;
@@ -15,14 +14,13 @@ public class UpDownMovement : MonoBehaviour
 
 	void Start()
 	{
-		thisObject = this;
-		startPos = thisObject.transform.position;
+		startPos = transform.position;
 	}
 
 	// Update is called once per frame
 	void Update()
 	{
 		// Offset reaches ±moveRange along moveVec; moveVec is not normalised.
-		thisObject.transform.position = startPos + moveVec * (moveRange * Mathf.Sin((Time.timeSinceLevelLoad + delay) * moveSpeed));
+		transform.position = startPos + moveVec * (moveRange * Mathf.Sin((Time.timeSinceLevelLoad + delay) * moveSpeed));
 	}
 }
