@@ -198,11 +198,11 @@ public class GM_MenuManager : MonoBehaviour{
 	
 	private bool AllReady()
 	{
-		int _n = 0;
+		int readyCount = 0;
 		for(int x = 0; x < _ready.Length; x++){
-			if(_ready[x])_n++;
+			if(_ready[x])readyCount++;
 		}
 		// A match needs at least two players, and every joined player must be ready.
-		return (_n == GM_GameManager.instance.GetNumberOfPlayers() && GM_GameManager.instance.GetNumberOfPlayers() > 1);
+		return (readyCount == GM_GameManager.instance.GetNumberOfPlayers() && GM_GameManager.instance.GetNumberOfPlayers() > 1);
 	}
 }
