@@ -47,7 +47,6 @@ namespace UnityEngine
 
 		public Vector3 up => rotation * Vector3.up;
 
-		public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
 		public void Rotate(float xAngle, float yAngle, float zAngle) => localRotation *= Quaternion.Euler(xAngle, yAngle, zAngle);
 		public void Rotate(Vector3 eulers) => Rotate(eulers.x, eulers.y, eulers.z);
 	}
